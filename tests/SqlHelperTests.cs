@@ -33,12 +33,13 @@ namespace Tests
         public void DatasetHoldsATableForEachResultAndRowsAffectedForACommand()
         {
             Run(CommandType.Text, "DROP TABLE IF EXISTS dataset_jobs; CREATE TABLE dataset_jobs (title text); INSERT INTO dataset_jobs VALUES ('Designer'), ('Tester')");
-            var helper = new SqlHelper(Conn, CommandType.Text, "SELECT title FROM dataset_jobs ORDER BY title; SELECT count(*) AS total FROM dataset_jobs");
+            var helper = new SqlHelper(Conn, CommandType.Text, "SELECT title FROM dataset_jobs ORDER BY title; SELECT count(*) AS total FROM dataset_jobs; SELECT a.title, b.title FROM dataset_jobs a JOIN dataset_jobs b ON a.title < b.title");
             var tables = helper.ExecuteDataset().Tables;
             helper.Close();
-            Assert.Equal(2, tables.Count);
+            Assert.Equal(3, tables.Count);
             Assert.Equal("Tester", tables[0].Rows[1]["title"]);
             Assert.Equal(2L, tables[1].Rows[0]["total"]);
+            Assert.Equal("Tester", tables[2].Rows[0][1]);
 
             helper = new SqlHelper(Conn, CommandType.Text, "DELETE FROM dataset_jobs");
             tables = helper.ExecuteDataset().Tables;

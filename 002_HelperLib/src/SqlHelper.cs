@@ -10,6 +10,7 @@ namespace HelperLib
         private SqlCommand _mySqlCommand = null;
         private string _sql = "";
         private string _spName = "";
+        private IAsyncResult _asyncResult = null;
 
         public SqlHelper(string connString, CommandType commType, string sql)
         {
@@ -27,7 +28,6 @@ namespace HelperLib
         {
             _spName = spName;
             _mySqlConn = new SqlConnection(connString);
-            _mySqlConn.Open();
             _mySqlCommand = new SqlCommand(spName, _mySqlConn);
             _mySqlCommand.CommandType = commType;
             _mySqlCommand.CommandTimeout = 0;
@@ -41,6 +41,7 @@ namespace HelperLib
                 _mySqlCommand.Parameters.AddWithValue(sp.ParameterName, sp.Value);
                 
             }          
+            _mySqlConn.Open();
         }
         public Object ExecuteScalar()
         {
@@ -68,6 +69,10 @@ namespace HelperLib
                     {
                         DataRow dataRow = schemaTable.Rows[i];
                         string columnName = (string)dataRow["ColumnName"];
+                        while (dt.Columns.Contains(columnName))
+                        {
+                            columnName += i;
+                        }
                         DataColumn column = new DataColumn(columnName, (Type)dataRow["DataType"]);
                         dt.Columns.Add(column);
                     }
@@ -99,6 +104,7 @@ namespace HelperLib
                     dt.Rows.Add(dataRow);
                 }
             } while (dr.NextResult());
+            dr.Close();
             return ds;
         }
         public void ExecuteNonQuery()
@@ -107,13 +113,22 @@ namespace HelperLib
         }
         public void ExecuteNonQueryAsync()
         {
-             // The IAsyncResult is not kept, so EndExecuteNonQuery can never be called and errors
-             // from the command are not seen here.
-             _mySqlCommand.BeginExecuteNonQuery();
+             // The IAsyncResult is kept so that Close waits for the command and raises its errors.
+             _asyncResult = _mySqlCommand.BeginExecuteNonQuery();
         }
         public void Close()
         {
-            _mySqlConn.Close();
+            try
+            {
+                if (_asyncResult != null)
+                {
+                    _mySqlCommand.EndExecuteNonQuery(_asyncResult);
+                }
+            }
+            finally
+            {
+                _mySqlConn.Close();
+            }
         }
     }
 }

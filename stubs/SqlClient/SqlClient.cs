@@ -31,6 +31,7 @@ namespace System.Data.SqlClient
         public SqlCommand(string cmdText, SqlConnection connection) : base(cmdText, connection.Connection) { }
         public new SqlDataReader ExecuteReader() => new SqlDataReader(base.ExecuteReader());
         public IAsyncResult BeginExecuteNonQuery() => Task.FromResult(ExecuteNonQuery());
+        public int EndExecuteNonQuery(IAsyncResult asyncResult) => ((Task<int>)asyncResult).Result;
     }
 
     public class SqlDataReader
@@ -47,5 +48,6 @@ namespace System.Data.SqlClient
         public bool Read() => _reader.Read();
         public bool NextResult() => _reader.NextResult();
         public object GetValue(int i) => _reader.GetValue(i);
+        public void Close() => _reader.Close();
     }
 }
